@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using TrackIt.Framework.ErrorHandling;
 
 namespace TrackIt.Application.Web.Framework.Common
@@ -19,6 +20,11 @@ namespace TrackIt.Application.Web.Framework.Common
 
         public JsonActionException(ErrorCode code, params object[] parameters)
             : base(code, parameters)
+        {
+        }
+
+        protected JsonActionException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
     }

@@ -11,7 +11,6 @@ using TrackIt.Core.Localization;
 using TrackIt.Framework.ErrorHandling;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
-using TrackIt.Core.Credential;
 using System.Text;
 
 namespace TrackIt.Application.Web.Framework.Common

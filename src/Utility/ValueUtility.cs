@@ -1,0 +1,10 @@
+namespace TrackIt.Utility.Common
+{
+    public static class ValueUtility
+    {
+        public static bool IsEmptyOrNullString(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+    }
+}

@@ -52,7 +52,7 @@ namespace Example
             UserPreferencesManager.Set(42, new Dictionary<string, object> { { "theme", "dark" }, { "pageSize", 25 } });
             var preferences = UserPreferencesManager.Get<Dictionary<string, object>>(42);
             Console.WriteLine("Preferences of user 42: theme " + preferences["theme"] + ", pageSize " + preferences["pageSize"]);
-            Console.WriteLine("Preferences of user 43: " + (UserPreferencesManager.Get<Dictionary<string, object>>(43) ?? new Dictionary<string, object>()).Count);
+            Console.WriteLine("Preferences of user 43: " + (UserPreferencesManager.Get<Dictionary<string, object>>(43) == null ? "none" : "some"));
         }
     }
 }

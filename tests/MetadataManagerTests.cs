@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MetadataManagerTests
+    public class MetadataManagerTests : IDisposable
     {
         private readonly string path = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         private readonly string scriptFile;
@@ -15,6 +15,11 @@ namespace Tests
         {
             File.WriteAllLines(Path.Combine(path, "ids.txt"), new[] { "101", "102", "-3" });
             scriptFile = Path.Combine(path, "UIMetadata.en-US.js");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(path, true);
         }
 
         [Fact]

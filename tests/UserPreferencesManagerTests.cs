@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using TrackIt.Application.Web.Framework.Common;
 using Xunit;
@@ -9,9 +10,10 @@ namespace Tests
         [Fact]
         public void SetThenGetReadsThePreferencesBack()
         {
-            UserPreferencesManager.Set(7001, new Dictionary<string, object> { { "theme", "dark" } });
+            string theme = Guid.NewGuid().ToString();
+            UserPreferencesManager.Set(7001, new Dictionary<string, object> { { "theme", theme } });
 
-            Assert.Equal("dark", UserPreferencesManager.Get<Dictionary<string, object>>(7001)["theme"]);
+            Assert.Equal(theme, UserPreferencesManager.Get<Dictionary<string, object>>(7001)["theme"]);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ using TrackIt.Framework.ErrorHandling;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
 using System.Text;
+using System.Globalization;
 
 namespace TrackIt.Application.Web.Framework.Common
 {
@@ -160,10 +161,11 @@ namespace TrackIt.Application.Web.Framework.Common
                             RangeValidation rv = (RangeValidation)validation;
                             double minValue;
                             double maxValue;
-                            if (Double.TryParse(rv.MinValue, out minValue) && Double.TryParse(rv.MaxValue, out maxValue))
+                            if (Double.TryParse(rv.MinValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minValue)
+                                && Double.TryParse(rv.MaxValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out maxValue))
                             {
-                                sb.AppendFormat(",{1}{0}{0}min: {2}", Tab, LineBreak, minValue);
-                                sb.AppendFormat(",{1}{0}{0}max: {2}", Tab, LineBreak, maxValue);
+                                sb.AppendFormat(CultureInfo.InvariantCulture, ",{1}{0}{0}min: {2}", Tab, LineBreak, minValue);
+                                sb.AppendFormat(CultureInfo.InvariantCulture, ",{1}{0}{0}max: {2}", Tab, LineBreak, maxValue);
                             }
                         }
                     }
@@ -183,7 +185,7 @@ namespace TrackIt.Application.Web.Framework.Common
         {
             string result = s.Replace("\\", @"\\");
             result = result.Replace("\'", @"\'");
-            result = result.Replace(Environment.NewLine, "<br/>");
+            result = Regex.Replace(result, "\r\n|\r|\n", "<br/>");
             return result;
         }
     }

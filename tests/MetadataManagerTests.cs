@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using TrackIt.Application.Web.Framework.Common;
 using TrackIt.Framework.ErrorHandling;
 using Xunit;
@@ -30,6 +32,23 @@ namespace Tests
                 + "$101: {txt: 'Name & title',tt: 'The person\\'s name',len: 50,req: true},"
                 + "$102: {txt: 'Priority',val: '5',min: 1,max: 10},"
                 + "$_3: {txt: 'Status',tt: 'Line one<br/>line \\\\ two',val: 'Open'}}", File.ReadAllText(scriptFile));
+        }
+
+        [Fact]
+        public void GenerateJavaScriptWritesInvariantNumbersAndNoRawLineBreaks()
+        {
+            File.WriteAllLines(Path.Combine(path, "ids.txt"), new[] { "103" });
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                MetadataManager.GenerateJavaScript("en-US", path, "UIMetadata", "ids.txt");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.EndsWith("{$103: {txt: 'Weight<br/>in kg<br/>net',min: 0.5,max: 2.5}}", File.ReadAllText(scriptFile));
         }
 
         [Fact]

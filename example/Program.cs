@@ -11,7 +11,7 @@ using TrackIt.Framework.ErrorHandling;
 namespace Example
 {
     /// <summary>
-    /// Plays the host's part and runs each job of the library once.
+    /// Plays the host's part and calls each helper of the library once.
     /// </summary>
     public static class Program
     {

@@ -92,9 +92,9 @@ namespace TrackIt.Application.Web.Framework.Common
                     BindingFlags.Static | BindingFlags.Public,
                     (memberInfo, param) => ((FieldInfo)memberInfo).GetValue(null).Equals(param),
                     errorCode).Single();
-                DefaultErrorMessageAttribute testForTargetErrorAttribute =
+                DefaultErrorMessageAttribute defaultMessageAttribute =
                     (DefaultErrorMessageAttribute)fieldInfo.GetCustomAttributes(typeof(DefaultErrorMessageAttribute), false).Single();
-                string output = testForTargetErrorAttribute.DefaultErrorMessage;
+                string output = defaultMessageAttribute.DefaultErrorMessage;
                 if (args != null && args.Length > 0)
                 {
                     output = string.Format(output, args);
